@@ -361,7 +361,7 @@ public class GameObjView : MonoBehaviour
                 MainGameView.m_this.m_skinBtn.gameObject.SetActive(true);
             }
 
-            int vue = (int)(Random.value * RoleView.MUSIC_WIN.Length);
+            int vue = Random.Range(0, RoleView.MUSIC_WIN.Length);
             AudioManager.PlayEffectAudio(RoleView.MUSIC_WIN[vue], false, false);
             // MissData is indexed by mission number. It unlocks MissonInd+1 only when that index
             // is strictly below Length-1, so the final slot of MissData is never set by a win.

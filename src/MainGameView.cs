@@ -21,13 +21,15 @@ public class MainGameView : MonoBehaviour {
     /// <summary>
     /// Replaces the level instance with a fresh one and resets the progress label to 0%. Detaching
     /// from the parent first keeps the old object out of the hierarchy before Destroy runs at end
-    /// of frame.
+    /// of frame; deactivating it first runs its OnDisable (game time 0) before the new level's
+    /// OnEnable (game time 1), not after.
     /// </summary>
     private void addGameObj(int ind) {
         try {
             if (m_gameObj != null)
             {
                 m_gameObj.transform.parent = null;
+                m_gameObj.SetActive(false);
                 Destroy(m_gameObj);
                 m_gameObj = null;
             }
@@ -50,6 +52,7 @@ public class MainGameView : MonoBehaviour {
         if (m_gameObj != null)
         {
             m_gameObj.transform.parent = null;
+            m_gameObj.SetActive(false);
             Destroy(m_gameObj);
             m_gameObj = null;
             m_restartBtn.gameObject.SetActive(false);
@@ -65,6 +68,7 @@ public class MainGameView : MonoBehaviour {
         if (m_gameObj != null)
         {
             m_gameObj.transform.parent = null;
+            m_gameObj.SetActive(false);
             Destroy(m_gameObj);
             m_gameObj = null;
             m_restartBtn.gameObject.SetActive(false);

@@ -178,8 +178,7 @@ public class MainMenuView : MonoBehaviour {
     /// </summary>
     public void doReady(int sind = -1)
     {
-        // Random.value can return exactly 1, which would give 4 and overrun the four-entry array.
-        int ind = (int)(Random.value * 4);
+        int ind = Random.Range(0, 4);
         if (ind == sind)
         {
             ind = (ind + 1)%4;
@@ -239,7 +238,7 @@ public class MainMenuView : MonoBehaviour {
             // keeps firing in the background.
             if(!m_isPause)
             {
-                int jumpmusic = (int)(Random.value * RoleView.MUSIC_JUMP.Length);
+                int jumpmusic = Random.Range(0, RoleView.MUSIC_JUMP.Length);
                 AudioManager.PlayEffectAudio(RoleView.MUSIC_JUMP[jumpmusic], false, false);
             }
 

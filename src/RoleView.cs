@@ -120,8 +120,9 @@ public class RoleView : MonoBehaviour {
         }
 
         // Adds the rotation since last frame; +360 and %360 keep the step positive across the
-        // 0/360 wrap, e.g. 2 after 358 gives 4.
-        m_runVal += (((base.transform.parent.localRotation.eulerAngles.z + 360) - m_runValLast) % 360);
+        // 0/360 wrap, e.g. 2 after 358 gives 4. Subtracting first keeps a ring that has not moved
+        // at exactly 0.
+        m_runVal += (((base.transform.parent.localRotation.eulerAngles.z - m_runValLast) + 360) % 360);
         m_runValLast = base.transform.parent.localRotation.eulerAngles.z;
         m_runVal = GameObjView.m_this.flushJindu(m_runVal);
     }
@@ -249,8 +250,7 @@ public class RoleView : MonoBehaviour {
         m_aniSequence.Append(m_role.DOLocalMoveY(toInd, jG).SetEase(Ease.InQuad));
         m_aniSequence.SetEase(Ease.InSine);
 
-        // Random.value of exactly 1 would index past the end of MUSIC_DIE.
-        int musind = (int)(Random.value * MUSIC_DIE.Length);
+        int musind = Random.Range(0, MUSIC_DIE.Length);
 
         AudioManager.PlayEffectAudio(MUSIC_DIE[musind], false, false);
     }
@@ -261,7 +261,7 @@ public class RoleView : MonoBehaviour {
         {
             return;
         }
-        int ind = (int)(Random.value * 4);
+        int ind = Random.Range(0, 4);
         if (ind == sind)
         {
             ind = (ind + 1) % 4;
@@ -285,7 +285,7 @@ public class RoleView : MonoBehaviour {
             {
                 m_rota.reStart(1.5f);
             }
-            int jumpmusic = (int)(Random.value * MUSIC_JUMP.Length);
+            int jumpmusic = Random.Range(0, MUSIC_JUMP.Length);
             AudioManager.PlayEffectAudio(MUSIC_JUMP[jumpmusic], false, false);
 
             int toInd = (int)(-200f * m_size);
@@ -307,7 +307,7 @@ public class RoleView : MonoBehaviour {
                 if (!m_isDie)
                 {
 
-                    int musindland = (int)(Random.value * MUSIC_LAND.Length);
+                    int musindland = Random.Range(0, MUSIC_LAND.Length);
                     AudioManager.PlayEffectAudio(MUSIC_LAND[musindland], false, false);
 
                     m_rota.reStart(1);
