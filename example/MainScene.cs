@@ -251,9 +251,12 @@ public static class MainScene
         }
     }
 
-    // NAME, or NAME[N] for the N-th object of that name; a clone answers to its prefab's name.
-    public static GameObject Find(string name)
+    // NAME, or NAME[N] for the N-th object of that name, then /CHILD for a child by name; a clone
+    // answers to its prefab's name.
+    public static GameObject Find(string path)
     {
+        string[] names = path.Split('/');
+        string name = names[0];
         int n = 1;
         int open = name.IndexOf('[');
         if (open > 0 && name.EndsWith("]"))
@@ -261,7 +264,18 @@ public static class MainScene
             n = int.Parse(name.Substring(open + 1, name.Length - open - 2));
             name = name.Substring(0, open);
         }
-        return All().Where(o => o.name == name || o.name == name + "(Clone)").Skip(n - 1).FirstOrDefault();
+        GameObject found = All().Where(o => Named(o, name)).Skip(n - 1).FirstOrDefault();
+        for (int i = 1; i < names.Length && found != null; i++)
+        {
+            Transform parent = found.transform;
+            found = Enumerable.Range(0, parent.childCount).Select(c => parent.GetChild(c).gameObject).FirstOrDefault(o => Named(o, names[i]));
+        }
+        return found;
+    }
+
+    static bool Named(GameObject o, string name)
+    {
+        return o.name == name || o.name == name + "(Clone)";
     }
 
     // A button or a touch: the method is sent to the object, as Unity's Button calls it.

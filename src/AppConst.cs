@@ -30,7 +30,7 @@ public class AppConst
     public static MissionDataStr[] m_missionStrData = new MissionDataStr[] {
         null,
         new MissionDataStr(0, 1f, 1f, 1f, "1,b:90,e:6;1,b:0,e:6"),
-        new MissionDataStr(1, 1f, 1f, 1f, "1,b:60,e:8;4,b:270"),
+        new MissionDataStr(1, 1f, 1f, 1f, "1,b:60,e:12;4,b:270"),
         new MissionDataStr(2, 1f, 1.1f, 1f, "4,b:90,k:1;1,b:300,e:6"),
         new MissionDataStr(3, 1.1f, 1.1f, 1f, "2,b:90;1,b:0,e:7"),
         new MissionDataStr(4, 1.1f, 1.2f, 0.95f, "1,b:30-90,e:4;4,b:240,a:1.2"),

@@ -1,0 +1,116 @@
+using System;
+using System.IO;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The engine's state is global: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the program afresh with its own saved data and plays the example's scene.
+public abstract class SceneTest : IDisposable
+{
+    readonly string m_prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+    readonly TextWriter m_console = Console.Out;
+    protected readonly StringWriter Output = new StringWriter();
+
+    protected SceneTest()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", m_prefs);
+        Console.SetOut(Output);
+        Restart();
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(m_console);
+        File.Delete(m_prefs);
+    }
+
+    // A new start of the program, on the data saved so far.
+    protected static void Restart()
+    {
+        MainScene.Build();
+        Wait(1f / 60);
+    }
+
+    protected static void Wait(float seconds)
+    {
+        Host.Advance(seconds);
+    }
+
+    protected static void Click(string name, string method)
+    {
+        Assert.True(MainScene.Click(name, method), name);
+        Wait(1f / 60);
+    }
+
+    protected static void Escape()
+    {
+        Host.PressKey(KeyCode.Escape);
+        Wait(1f / 60);
+    }
+
+    protected static GameObject Find(string name)
+    {
+        return MainScene.Find(name);
+    }
+
+    protected static bool Shown(string name)
+    {
+        GameObject go = Find(name);
+        return go != null && go.activeSelf;
+    }
+
+    protected static string TextOf(string name)
+    {
+        return Find(name).GetComponent<Text>().text;
+    }
+
+    protected static string SpriteOf(string name)
+    {
+        return Find(name).GetComponent<Image>().sprite.name;
+    }
+
+    protected static string Clip(string name = "RoleAni[2]")
+    {
+        return Find(name).GetComponent<SkeletonAnimation>().AnimationName;
+    }
+
+    protected static UserInfo User
+    {
+        get { return GameManager.Instance.m_UserInfo; }
+    }
+
+    protected static float Ring
+    {
+        get { return Find("RunBg").transform.localRotation.eulerAngles.z; }
+    }
+
+    // Lets the game run until done holds, a minute at the most.
+    protected static void WaitFor(Func<bool> done)
+    {
+        for (int i = 0; i < 3600 && !done(); i++)
+        {
+            Wait(1f / 60);
+        }
+    }
+
+    protected static void Play(int mission)
+    {
+        User.MissData[mission] = 1;
+        User.MissonInd = mission;
+        Click("MainMenuView", "clickGame");
+    }
+
+    protected static void Touch()
+    {
+        Click("GameLevelView1", "OnTouchEnter");
+    }
+
+    protected int Count(string text)
+    {
+        return Output.ToString().Split(text).Length - 1;
+    }
+}
