@@ -156,15 +156,6 @@ public class JobTests : SceneTest
         Assert.InRange(Ring, 40, 50);
     }
 
-    // Mission 2: jump the spike at 120 on the first lap, meet it again on the second at 87%.
-    protected static void DieAfterHalf()
-    {
-        Play(2);
-        WaitFor(() => Ring >= 95);
-        Touch();
-        WaitFor(() => Shown("SaveView"));
-    }
-
     [Fact]
     public void ReviveWithCoinsResumesTheRunWithAFlashingWindow()
     {

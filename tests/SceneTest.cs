@@ -104,6 +104,16 @@ public abstract class SceneTest : IDisposable
         Click("MainMenuView", "clickGame");
     }
 
+    // Mission 2: jump the spike at 120 on the first lap, meet it again on the second at 87%.
+    protected static void DieAfterHalf()
+    {
+        Play(2);
+        WaitFor(() => Ring >= 95);
+        Touch();
+        WaitFor(() => Shown("SaveView"));
+        Wait(0.1f);
+    }
+
     protected static void Touch()
     {
         Click("GameLevelView1", "OnTouchEnter");
