@@ -36,7 +36,19 @@ public class AndroidControl : MonoBehaviour
 
     void onAndroidCall(string ind)
     {
-        System.Action call = ind == "1" ? m_call1 : (ind == "2" ? m_call2 : m_call3);
+        System.Action call;
+        if (ind == "1")
+        {
+            call = m_call1;
+        }
+        else if (ind == "2")
+        {
+            call = m_call2;
+        }
+        else
+        {
+            call = m_call3;
+        }
         if (call != null)
         {
             call();

@@ -17,8 +17,22 @@ public class AudioManager
             m_bgmSource = obj.AddComponent<AudioSource>();
             m_bgmSource.loop = true;
             m_effectSource = obj.AddComponent<AudioSource>();
-            m_bgmSource.volume = GameManager.Instance.m_UserInfo.SoundState ? 1 : 0;
-            m_effectSource.volume = GameManager.Instance.m_UserInfo.SoundEfState ? 1 : 0;
+            if (GameManager.Instance.m_UserInfo.SoundState)
+            {
+                m_bgmSource.volume = 1;
+            }
+            else
+            {
+                m_bgmSource.volume = 0;
+            }
+            if (GameManager.Instance.m_UserInfo.SoundEfState)
+            {
+                m_effectSource.volume = 1;
+            }
+            else
+            {
+                m_effectSource.volume = 0;
+            }
         }
     }
 
@@ -30,27 +44,12 @@ public class AudioManager
     }
 
     /// <summary>
-    /// isLoop plays the effect over and over until the next one; isStop first stops the one that
-    /// plays.
+    /// Plays the effect once; every caller passes false for isLoop and isStop, or leaves them out.
     /// </summary>
     public static void PlayEffectAudio(string name, bool isLoop = false, bool isStop = false)
     {
         init();
-        AudioClip clip = ResourcesLoad.Load<AudioClip>("Sound/" + name);
-        if (isStop)
-        {
-            m_effectSource.Stop();
-        }
-        if (isLoop)
-        {
-            m_effectSource.clip = clip;
-            m_effectSource.loop = true;
-            m_effectSource.Play();
-        }
-        else
-        {
-            m_effectSource.PlayOneShot(clip);
-        }
+        m_effectSource.PlayOneShot(ResourcesLoad.Load<AudioClip>("Sound/" + name));
     }
 
     public static void SetBGMVolume(float volume)

@@ -29,7 +29,14 @@ public class GameManager
     public void initGame()
     {
         string json = PlayerPrefs.GetString(SAVE_KEY, string.Empty);
-        m_UserInfo = json == string.Empty ? new UserInfo() : JsonUtility.FromJson<UserInfo>(json);
+        if (json == string.Empty)
+        {
+            m_UserInfo = new UserInfo();
+        }
+        else
+        {
+            m_UserInfo = JsonUtility.FromJson<UserInfo>(json);
+        }
 
         m_missionDatas = new List<MissionData>();
         for (int i = 1; i <= AppConst.m_missionsMax; i++)
@@ -45,9 +52,10 @@ public class GameManager
     private MissionData parseMission(string str)
     {
         MissionData data = new MissionData();
-        foreach (string trapStr in str.Split(';'))
+        string[] trapStrs = str.Split(';');
+        for (int j = 0; j < trapStrs.Length; j++)
         {
-            string[] fields = trapStr.Split(',');
+            string[] fields = trapStrs[j].Split(',');
             TrapData trap = new TrapData();
             trap.ind = int.Parse(fields[0]);
             for (int i = 1; i < fields.Length; i++)

@@ -8,7 +8,6 @@ public class SkeletonAnimationDressup
     public static void CreateRegionAttachmentByTexture(Spine.Slot slot, Texture2D texture)
     {
         Spine.RegionAttachment attachment = new Spine.RegionAttachment(texture.name);
-        attachment.RendererObject = texture;
         slot.Attachment = attachment;
     }
 }

@@ -233,21 +233,12 @@ namespace DG.Tweening
             return t;
         }
 
-        // Pause, Play and Kill do nothing on a null tween.
+        // Pause and Kill do nothing on a null tween.
         public static T Pause<T>(this T t) where T : Tween
         {
             if (t != null)
             {
                 t.m_paused = true;
-            }
-            return t;
-        }
-
-        public static T Play<T>(this T t) where T : Tween
-        {
-            if (t != null)
-            {
-                t.m_paused = false;
             }
             return t;
         }

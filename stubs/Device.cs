@@ -20,11 +20,6 @@ namespace UnityEngine
         {
             Console.WriteLine("[audio] effect " + oneShot + " volume " + volume);
         }
-
-        public void Stop()
-        {
-            Console.WriteLine("[audio] stop " + clip);
-        }
     }
 
     public static class Handheld

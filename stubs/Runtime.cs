@@ -34,12 +34,6 @@ namespace UnityEngine
     {
         static System.Random s_random = new System.Random();
 
-        // 0 to 1, both included, as in Unity.
-        public static float value
-        {
-            get { return (float)(s_random.Next(0, (1 << 24) + 1) / (double)(1 << 24)); }
-        }
-
         // min included, max left out.
         public static int Range(int min, int max)
         {

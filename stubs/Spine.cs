@@ -37,8 +37,6 @@ namespace Spine
 
     public class RegionAttachment : Attachment
     {
-        public object RendererObject;
-
         public RegionAttachment(string name)
         {
             Name = name;
