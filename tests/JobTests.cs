@@ -9,21 +9,28 @@ public class JobTests : SceneTest
     [Fact]
     public void StartShowsTheMenuOfTheSavedMission()
     {
+        User.MissData[3] = 1;
+        User.MissonInd = 3;
+        GameManager.Instance.OnPause();
+        Restart();
         Assert.Contains("TimeTaskManager started", Output.ToString());
         Assert.Contains("[audio] play bgm volume 1 loop", Output.ToString());
-        Assert.Equal("1", TextOf("Mis1Txt"));
-        Assert.Equal("1", TextOf("Mis2Txt"));
-        Assert.Equal("color_1", SpriteOf("MisBgLogo"));
-        Assert.Equal(AppConst.m_missionColorData[0].m_color.ToString(), Find("Bg1").GetComponent<Image>().color.ToString());
-        Assert.Equal(AppConst.m_missionColorData[0].m_btncolor.ToString(), Find("Bg7").GetComponent<Image>().color.ToString());
+        Assert.Equal("3", TextOf("Mis1Txt"));
+        Assert.Equal("3", TextOf("Mis2Txt"));
+        Assert.Equal("color_3", SpriteOf("MisBgLogo"));
+        Assert.Equal(AppConst.m_missionColorData[2].m_color.ToString(), Find("Bg1").GetComponent<Image>().color.ToString());
+        Assert.Equal(AppConst.m_missionColorData[2].m_btncolor.ToString(), Find("Bg7").GetComponent<Image>().color.ToString());
 
-        // The menu runner's demo: it runs, jumps after 1 s, and does so again every 6 s.
+        // The menu runner's demo: it runs, jumps after 1 s, drops 0.3 s later (a whole jump would
+        // fall until 1.8 s), jumps again at 2.5 s, and starts over every 6 s.
         Assert.Equal(RoleView.AniName_Run, Clip("RoleAni"));
         Wait(1.1f);
         Assert.Equal(RoleView.AniName_Jump[0], Clip("RoleAni"));
-        Wait(3);
+        Wait(0.6f);
         Assert.Equal(RoleView.AniName_Run, Clip("RoleAni"));
-        Wait(3);
+        Wait(0.9f);
+        Assert.Equal(RoleView.AniName_Jump[0], Clip("RoleAni"));
+        Wait(4.5f);
         Assert.Equal(RoleView.AniName_Jump[0], Clip("RoleAni"));
     }
 
@@ -57,8 +64,6 @@ public class JobTests : SceneTest
         Assert.False(Shown("LevelView"));
         Assert.Equal("2", TextOf("Mis1Txt"));
         Assert.Equal("color_2", SpriteOf("MisBgLogo"));
-        Restart();
-        Assert.Equal(2, User.MissonInd);
     }
 
     [Fact]
@@ -77,6 +82,10 @@ public class JobTests : SceneTest
         Assert.Equal("14%", TextOf("JinduTxt"));
         Touch();
         Assert.Equal(RoleView.AniName_Jump[0], Clip());
+        // A release drops the runner: it runs again before a whole jump (0.8 s) would land.
+        Click("GameLevelView1", "OnTouchExit");
+        Wait(0.6f);
+        Assert.Equal(RoleView.AniName_Run, Clip());
     }
 
     [Fact]
@@ -206,6 +215,14 @@ public class JobTests : SceneTest
         Assert.False(Shown("SkinItem[1]/Select"));
         Assert.True(Shown("SkinItem[3]/Select"));
 
+        // An owned skin is chosen at once, without the buy panel.
+        Click("SkinItem[1]", "clickItem");
+        Assert.False(Shown("SkinInfoView"));
+        Assert.Equal(1, User.SkinInd);
+        Click("SkinItem[3]", "clickItem");
+        Assert.False(Shown("SkinInfoView"));
+        Assert.Equal(3, User.SkinInd);
+
         Click("SkinView", "clickClose");
         Assert.Contains("skin=matchman_03_body", MainScene.Show());
         Play(1);
@@ -242,26 +259,44 @@ public class JobTests : SceneTest
         Assert.Equal(1, Time.timeScale);
     }
 
+    // Each item is saved by its own job, and read back by a new start right after it.
     [Fact]
     public void ProgressSurvivesARestart()
     {
-        GameManager.Instance.addCoin(30);
-        User.MissData[2] = 1;
-        User.SkinData[4] = 1;
-        User.SkinInd = 4;
-        GameManager.Instance.startGame(2);
-        Click("PublicView", "clickSysBtn");
-        Click("SysView", "clickSound");
-
+        Play(1);
+        GameObjView.m_this.endGame(true);
         Restart();
-        Assert.Equal(30, User.Coin);
         Assert.Equal(1, User.MissData[2]);
-        Assert.Equal(4, User.SkinInd);
-        Assert.Equal(1, User.SkinData[4]);
-        Assert.Equal(2, User.MissonInd);
-        Assert.False(User.SoundState);
-        Assert.Equal("2", TextOf("Mis1Txt"));
+
+        Click("PublicView", "clickShopBtn");
+        Click("ShopView", "clickAd");
+        Wait(0.1f);
+        Restart();
+        Assert.Equal(20, User.Coin);
+
+        Click("MainMenuView", "clickSkinBtn");
+        Click("SkinItem[3]", "clickItem");
+        Click("SkinInfoView", "clickBuy");
+        Restart();
+        Assert.Equal(1, User.SkinData[3]);
+        Assert.Equal(3, User.SkinInd);
+        Assert.Equal(0, User.Coin);
+
+        string[] switches = { "clickSound", "clickSoundEf", "clickYao" };
+        for (int i = 0; i < switches.Length; i++)
+        {
+            Click("PublicView", "clickSysBtn");
+            Click("SysView", switches[i]);
+            Restart();
+        }
+        Assert.False(User.SoundState || User.SoundEfState || User.YaoState);
         Assert.Contains("[audio] play bgm volume 0 loop", Output.ToString());
+
+        Click("MainMenuView", "clickMissionBtn");
+        Click("LevelItem[2]", "clickSelect");
+        Restart();
+        Assert.Equal(2, User.MissonInd);
+        Assert.Equal("2", TextOf("Mis1Txt"));
     }
 
     [Fact]

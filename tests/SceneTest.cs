@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,11 +29,19 @@ public abstract class SceneTest : IDisposable
         File.Delete(m_prefs);
     }
 
-    // A new start of the program, on the data saved so far.
+    // A new start of the program, on the data saved so far: the game's statics start afresh too.
     protected static void Restart()
     {
+        SetStatic(typeof(Util.Singleton<GameManager>), "m_instance", null);
+        SetStatic(typeof(Util.Singleton<Engine.AssetLoadManager>), "m_instance", null);
+        SetStatic(typeof(GameObjView), "m_adInd", 0);
         MainScene.Build();
         Wait(1f / 60);
+    }
+
+    static void SetStatic(Type type, string name, object value)
+    {
+        type.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
     }
 
     protected static void Wait(float seconds)
