@@ -198,9 +198,9 @@ public class MainMenuView : MonoBehaviour {
             // Fall time scales with height above the ground: at y = -100 it is (100/200)*0.7 =
             // 0.35 s, at the -200 ground it is 0.
             float jG = (((200 + m_role.transform.localPosition.y) / (200)) * 0.7f);
-            // The running jump sequence is paused before being replaced so its landing callback
+            // The running jump sequence is killed before being replaced so its landing callback
             // cannot fire as well.
-            m_aniSequence.Pause();
+            m_aniSequence.Kill();
             m_roleAni.DOPause();
             m_aniSequence = DOTween.Sequence();
             m_aniSequence.AppendCallback(delegate ()
@@ -231,7 +231,7 @@ public class MainMenuView : MonoBehaviour {
     {
         if (m_roleAni.AnimationName == RoleView.AniName_Run)
         {
-            m_aniSequence.Pause();
+            m_aniSequence.Kill();
             m_roleAni.DOPause();
 
             // The jump sound is skipped while this view is disabled, because the demo sequence

@@ -148,7 +148,7 @@ public class RoleView : MonoBehaviour {
             int toInd = (int)(-200f * m_size);
             // Same height-scaled fall time as the menu, with ground and height scaled by m_size.
             float jG = (((200f * m_size + m_role.transform.localPosition.y) / (200 * m_size) ) * 0.7f );
-            m_aniSequence.Pause();
+            m_aniSequence.Kill();
             m_roleAni.DOPause();
             m_aniSequence = DOTween.Sequence();
             m_aniSequence.AppendCallback(delegate ()
@@ -238,8 +238,8 @@ public class RoleView : MonoBehaviour {
         m_isDie = true;
         int toInd = (int)(-200f * m_size);
         // Death always plays the sixth death clip while falling to the ground line.
-        float jG = (((200f + m_role.transform.localPosition.y) / (200f * m_size) ) * 0.7f );
-        m_aniSequence.Pause();
+        float jG = (((200f * m_size + m_role.transform.localPosition.y) / (200f * m_size) ) * 0.7f );
+        m_aniSequence.Kill();
         m_roleAni.DOPause();
         m_aniSequence = DOTween.Sequence();
         m_aniSequence.AppendCallback(delegate ()
@@ -278,7 +278,7 @@ public class RoleView : MonoBehaviour {
         }
         if (m_roleAni.AnimationName == AniName_Run)
         {
-            m_aniSequence.Pause();
+            m_aniSequence.Kill();
             m_roleAni.DOPause();
 
             if (!m_isDie)

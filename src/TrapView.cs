@@ -22,6 +22,7 @@ public class TrapView:MonoBehaviour
     public TrapData m_data;
     List<int> m_posList;
     public Roata1Animation m_RAni; // 旋转或摆动动画
+    Sequence m_bounce;
     void Start()
     {
         int misionInd =  GameManager.Instance.m_UserInfo.MissonInd;
@@ -222,8 +223,10 @@ public class TrapView:MonoBehaviour
         }
         if (m_trapInd == 4)
         {
-
+            // A cycling trap comes here on each activation: the bounce before ends first.
+            m_bounce.Kill();
             Sequence seq = DOTween.Sequence();
+            m_bounce = seq;
             
             // Kind 4 bounces forever. It rises 120 above rest in 0.6 s and falls back in 0.4 s;
             // with m_size 1 it goes from -200 up to -80.
@@ -237,12 +240,13 @@ public class TrapView:MonoBehaviour
             });
 
 
-            seq.SetEase(Ease.Linear).SetLoops(-1);//整个序列循环执行-1无限
+            seq.SetEase(Ease.Linear).SetLoops(-1).SetLink(gameObject);//整个序列循环执行-1无限
 
         }
         if (m_trapInd == 5)
         {
-            
+            // Likewise the shots before stop, so each activation keeps one chain of shots.
+            CancelInvoke("ShotTrap");
             Invoke("ShotTrap", 1f);
         }
         // This is scheduled on every activation, so for angle lists it repeats each cycle.

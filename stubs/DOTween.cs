@@ -1,6 +1,7 @@
 // A small working replacement for DOTween (DG.Tweening), which no package registry serves:
 // tweens and sequences with callbacks, intervals, inserts, loops and eases, run on scaled time by
-// the frame driver. A tween dies with its target; a sequence with the target of any of its tweens.
+// the frame driver. A tween dies with its target; a sequence with the target of any of its tweens;
+// either with the object it is linked to.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -67,6 +68,7 @@ namespace DG.Tweening
     {
         public float timeScale = 1;
         internal object m_target;
+        internal GameObject m_link;
         internal float m_duration;
         internal Ease m_ease = Ease.Linear;
         // -1 loops forever.
@@ -96,7 +98,7 @@ namespace DG.Tweening
 
         internal void Step(float deltaTime)
         {
-            if (TargetGone())
+            if (TargetGone() || (!ReferenceEquals(m_link, null) && !m_link))
             {
                 m_killed = true;
                 return;
@@ -230,6 +232,12 @@ namespace DG.Tweening
         public static T SetLoops<T>(this T t, int loops) where T : Tween
         {
             t.m_loops = loops;
+            return t;
+        }
+
+        public static T SetLink<T>(this T t, GameObject gameObject) where T : Tween
+        {
+            t.m_link = gameObject;
             return t;
         }
 

@@ -180,6 +180,11 @@ namespace UnityEngine
         {
             Host.s_invokes.RemoveAll(t => t.m_target == this);
         }
+
+        public void CancelInvoke(string methodName)
+        {
+            Host.s_invokes.RemoveAll(t => t.m_target == this && t.m_method == methodName);
+        }
     }
 
     public class Transform : Component

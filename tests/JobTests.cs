@@ -101,6 +101,15 @@ public class JobTests : SceneTest
         Assert.NotNull(Find("Trap11"));
         Wait(1);
         Assert.True(Find("Trap1/TrapObj").GetComponent<BoxCollider>().enabled);
+
+        // Traps that cycle through their angles keep one bounce and one chain of shots: each
+        // sounds or shoots once a cycle (1 s stay, 0.6 s warning).
+        MakeTrap(4, "b:30-90", "e:1", "k:0.5");
+        MakeTrap(5, "b:30-90", "e:1", "k:0.5");
+        Wait(4.9f);
+        Assert.Equal(3, Count("jumping_ball"));
+        Assert.NotNull(Find("Trap12[2]"));
+        Assert.Null(Find("Trap12[3]"));
     }
 
     [Fact]

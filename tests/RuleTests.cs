@@ -47,19 +47,6 @@ public class RuleTests : SceneTest
         Assert.Equal(before, TextOf("JinduTxt"));
     }
 
-    static TrapView MakeTrap(int kind, params string[] options)
-    {
-        GameObject go = Object.Instantiate(Resources.Load<GameObject>("Prefab/MainGame/Trap" + kind));
-        TrapData data = new TrapData { ind = kind };
-        foreach (string option in options)
-        {
-            data.vals.Add(new TrapInerData { ind = option.Split(':')[0], val = option.Split(':')[1] });
-        }
-        go.GetComponent<TrapView>().m_data = data;
-        Wait(1f / 60);
-        return go.GetComponent<TrapView>();
-    }
-
     [Fact]
     public void TrapOptionsSetScaleAngleAndSpeed()
     {

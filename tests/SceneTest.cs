@@ -123,6 +123,19 @@ public abstract class SceneTest : IDisposable
         Wait(0.1f);
     }
 
+    protected static TrapView MakeTrap(int kind, params string[] options)
+    {
+        GameObject go = GameObject.Instantiate(Resources.Load<GameObject>("Prefab/MainGame/Trap" + kind));
+        TrapData data = new TrapData { ind = kind };
+        foreach (string option in options)
+        {
+            data.vals.Add(new TrapInerData { ind = option.Split(':')[0], val = option.Split(':')[1] });
+        }
+        go.GetComponent<TrapView>().m_data = data;
+        Wait(1f / 60);
+        return go.GetComponent<TrapView>();
+    }
+
     protected static void Touch()
     {
         Click("GameLevelView1", "OnTouchEnter");
