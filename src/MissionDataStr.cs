@@ -5,18 +5,18 @@ public class MissionDataStr
     public int m_colorInd;
     public float m_size;
     public float m_speed;
-    public float m_rolspeed;
+    public float m_roleScale;
     public string m_misStr;
 
     /// <summary>
-    /// Arguments map in order to m_colorInd, m_size, m_speed, m_rolspeed and m_misStr.
+    /// Arguments map in order to m_colorInd, m_size, m_speed, m_roleScale and m_misStr.
     /// </summary>
     public MissionDataStr (int clrInd, float si, float sp, float rsz,string str)
     {
         m_colorInd = clrInd;
         m_size = si;
         m_speed = sp;
-        m_rolspeed = rsz;
+        m_roleScale = rsz;
         m_misStr = str;
     }
 }

@@ -47,7 +47,7 @@ public class RoleView : MonoBehaviour {
 
         int missind = Util.Singleton<GameManager>.Instance.m_UserInfo.MissonInd;
         m_size = AppConst.m_missionStrData[missind].m_size;
-        this.transform.localScale = Vector3.one * ((AppConst.m_missionStrData[missind].m_rolspeed));
+        this.transform.localScale = Vector3.one * AppConst.m_missionStrData[missind].m_roleScale;
 
         changgeInd(Util.Singleton<GameManager>.Instance.m_UserInfo.SkinInd);
     }
