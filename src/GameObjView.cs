@@ -32,14 +32,14 @@ public class GameObjView : MonoBehaviour
     {
         // MissonInd is 1-based here: m_missionStrData is indexed by it directly, but
         // m_missionDatas below is indexed by MissonInd-1.
-        int m_index = Util.Singleton<GameManager>.Instance.m_UserInfo.MissonInd;
-        float m_roleAni = AppConst.m_missionStrData[m_index].m_speed;
+        int missionInd = Util.Singleton<GameManager>.Instance.m_UserInfo.MissonInd;
+        float ringSpeed = AppConst.m_missionStrData[missionInd].m_speed;
         m_jinduList = new List<GameObject>();
         m_this=this;
         m_roleRunBg.GetComponent<Roata1Animation>().doStop();
         // Dividing by the mission speed shortens the ring loop for faster missions; a speed of 2
         // halves the duration. A speed of 0 would give an infinite duration.
-        m_roleRunBg.GetComponent<Roata1Animation>().m_duration = m_roleRunBg.GetComponent<Roata1Animation>().m_duration / m_roleAni;
+        m_roleRunBg.GetComponent<Roata1Animation>().m_duration = m_roleRunBg.GetComponent<Roata1Animation>().m_duration / ringSpeed;
         m_roleObj.GetComponent<RoleView>().doReady(-1);
 
         // Invoking with a zero delay defers startGame until after Start returns, so the run begins
@@ -47,23 +47,23 @@ public class GameObjView : MonoBehaviour
         Invoke("startGame", 0.0f);
         // Colour sprites cycle through 20 indices. Mission 21 gives 0, which is mapped to 1, so
         // missions 1 and 21 share color_1.
-        int index = m_index % 21;
+        int index = missionInd % 21;
         if (index == 0) {
             index = 1;
         }
         m_clBg.sprite = ResourcesLoad.Load< Sprite>("Texture/Ui/public/color_" + index);
-        m_Size= AppConst.m_missionStrData[m_index].m_size;
+        m_Size= AppConst.m_missionStrData[missionInd].m_size;
         m_clBg.transform.localScale = new Vector3(m_Size, m_Size, m_Size);
         // The role sits 200 units below the ring centre, scaled by the mission size. Traps of
         // kinds 1, 2, 4 and 5 use the same offset so they sit on the same track.
         m_roleObj.transform.localPosition = new Vector3(0,-200* m_Size,0);
-        List<TrapData> m_trapList = Util.Singleton<GameManager>.Instance.m_missionDatas[Util.Singleton<GameManager>.Instance.m_UserInfo.MissonInd-1].trapDatas;
-        for (int i = 0; i < m_trapList.Count; i++)
+        List<TrapData> trapList = Util.Singleton<GameManager>.Instance.m_missionDatas[Util.Singleton<GameManager>.Instance.m_UserInfo.MissonInd-1].trapDatas;
+        for (int i = 0; i < trapList.Count; i++)
         {
             // Every trap is placed at the ring centre and rotated; its child m_trapObj carries the
             // radius offset. Kind 3 has no such offset and is scaled to half size instead. Unknown
             // kinds are skipped.
-            if (m_trapList[i].ind == 1)
+            if (trapList[i].ind == 1)
             {
                 GameObject prefab = (GameObject)GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/MainGame/Trap1"));
                 prefab.transform.SetParent(m_trapBg.transform);
@@ -72,9 +72,9 @@ public class GameObjView : MonoBehaviour
                 prefab.transform.localScale = Vector3.one;
                 prefab.transform.localRotation = Quaternion.Euler(0, 0, 270);
                 prefab.GetComponent<TrapView>().m_trapObj.transform.localPosition = new Vector3(0, -200* m_Size, 0);
-                prefab.GetComponent<TrapView>().m_data = m_trapList[i];
+                prefab.GetComponent<TrapView>().m_data = trapList[i];
             }
-            else if (m_trapList[i].ind == 2)
+            else if (trapList[i].ind == 2)
             {
                 GameObject prefab = (GameObject)GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/MainGame/Trap2"));
                 prefab.transform.SetParent(m_trapBg.transform);
@@ -83,9 +83,9 @@ public class GameObjView : MonoBehaviour
                 prefab.transform.localScale = Vector3.one;
                 prefab.transform.localRotation = Quaternion.Euler(0, 0, 270);
                 prefab.GetComponent<TrapView>().m_trapObj.transform.localPosition = new Vector3(0, -200* m_Size, 0);
-                prefab.GetComponent<TrapView>().m_data = m_trapList[i];
+                prefab.GetComponent<TrapView>().m_data = trapList[i];
             }
-            else if (m_trapList[i].ind == 3)
+            else if (trapList[i].ind == 3)
             {
                 GameObject prefab = (GameObject)GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/MainGame/Trap3"));
                 prefab.transform.SetParent(m_trapBg.transform);
@@ -93,9 +93,9 @@ public class GameObjView : MonoBehaviour
                 prefab.transform.localPosition = new Vector3(0, 0, 0);
                 prefab.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
                 prefab.transform.localRotation = Quaternion.Euler(0, 0, 0);
-                prefab.GetComponent<TrapView>().m_data = m_trapList[i];
+                prefab.GetComponent<TrapView>().m_data = trapList[i];
             }
-            else if (m_trapList[i].ind == 4)
+            else if (trapList[i].ind == 4)
             {
                 GameObject prefab = (GameObject)GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/MainGame/Trap4"));
                 prefab.transform.SetParent(m_trapBg.transform);
@@ -104,9 +104,9 @@ public class GameObjView : MonoBehaviour
                 prefab.transform.localScale = Vector3.one;
                 prefab.transform.localRotation = Quaternion.Euler(0, 0, 90);
                 prefab.GetComponent<TrapView>().m_trapObj.transform.localPosition = new Vector3(0, -200* m_Size, 0);
-                prefab.GetComponent<TrapView>().m_data = m_trapList[i];
+                prefab.GetComponent<TrapView>().m_data = trapList[i];
             }
-            else if (m_trapList[i].ind == 5)
+            else if (trapList[i].ind == 5)
             {
                 GameObject prefab = (GameObject)GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/MainGame/Trap5"));
                 prefab.transform.SetParent(m_trapBg.transform);
@@ -115,7 +115,7 @@ public class GameObjView : MonoBehaviour
                 prefab.transform.localScale = Vector3.one;
                 prefab.transform.localRotation = Quaternion.Euler(0, 0, 270);
                 prefab.GetComponent<TrapView>().m_trapObj.transform.localPosition = new Vector3(0, -200* m_Size, 0);
-                prefab.GetComponent<TrapView>().m_data = m_trapList[i];
+                prefab.GetComponent<TrapView>().m_data = trapList[i];
             }
         }
     }
@@ -167,9 +167,9 @@ public class GameObjView : MonoBehaviour
                 {
                     if (pos <= val + curLen)
                     {
-                        GameObject ssds = m_jinduList[m_jinduList.Count - 1];
+                        GameObject last = m_jinduList[m_jinduList.Count - 1];
                         m_jinduList[m_jinduList.Count - 1] = m_jinduList[i];
-                        m_jinduList[i] = ssds;
+                        m_jinduList[i] = last;
                         len = pos - val;
                         return len;
                     }
@@ -178,9 +178,9 @@ public class GameObjView : MonoBehaviour
                 {
                     if (pos + 360 >= val && pos + 360 <= val + curLen)
                     {
-                        GameObject ssds = m_jinduList[m_jinduList.Count - 1];
+                        GameObject last = m_jinduList[m_jinduList.Count - 1];
                         m_jinduList[m_jinduList.Count - 1] = m_jinduList[i];
-                        m_jinduList[i] = ssds;
+                        m_jinduList[i] = last;
                         len = pos + 360 - val;
                         return len;
                     }
@@ -190,20 +190,20 @@ public class GameObjView : MonoBehaviour
 
         // No arc contained pos, so a new zero-length arc begins here. The negative X scale mirrors
         // the radial fill so it grows in the same direction as the rotation angle.
-        GameObject assss = null;
-        assss = new GameObject();
-        assss.AddComponent<Image>();
-        assss.GetComponent<Image>().sprite = ResourcesLoad.Load<Sprite>("Texture/Ui/public/0");
-        assss.GetComponent<RectTransform>().sizeDelta = new Vector2(415, 415);
-        m_jinduList.Add(assss);
-        assss.transform.SetParent(m_jinduBg);
-        assss.transform.localRotation = Quaternion.Euler(0, 0, pos);
-        assss.transform.localPosition = new Vector3(0, 0, 0);
-        assss.transform.localScale = new Vector3(-m_Size, m_Size, m_Size);
-        assss.GetComponent<Image>().type = Image.Type.Filled;
-        assss.GetComponent<Image>().fillMethod = Image.FillMethod.Radial360;
-        assss.GetComponent<Image>().fillOrigin = (int)Image.Origin360.Bottom;
-        assss.GetComponent<Image>().fillAmount = 0;
+        GameObject arc = null;
+        arc = new GameObject();
+        arc.AddComponent<Image>();
+        arc.GetComponent<Image>().sprite = ResourcesLoad.Load<Sprite>("Texture/Ui/public/0");
+        arc.GetComponent<RectTransform>().sizeDelta = new Vector2(415, 415);
+        m_jinduList.Add(arc);
+        arc.transform.SetParent(m_jinduBg);
+        arc.transform.localRotation = Quaternion.Euler(0, 0, pos);
+        arc.transform.localPosition = new Vector3(0, 0, 0);
+        arc.transform.localScale = new Vector3(-m_Size, m_Size, m_Size);
+        arc.GetComponent<Image>().type = Image.Type.Filled;
+        arc.GetComponent<Image>().fillMethod = Image.FillMethod.Radial360;
+        arc.GetComponent<Image>().fillOrigin = (int)Image.Origin360.Bottom;
+        arc.GetComponent<Image>().fillAmount = 0;
         return len;
     }
     /// <summary>
@@ -218,10 +218,10 @@ public class GameObjView : MonoBehaviour
         if (m_jinduList.Count > 0)
         {
             lastObj = m_jinduList[m_jinduList.Count - 1];
-            float atest = val / 360;
-            if (lastObj.GetComponent<Image>().fillAmount <= atest)
+            float fill = val / 360;
+            if (lastObj.GetComponent<Image>().fillAmount <= fill)
             {
-                lastObj.GetComponent<Image>().fillAmount = atest;
+                lastObj.GetComponent<Image>().fillAmount = fill;
             }
 
             if (m_jinduList.Count > 1)
@@ -361,8 +361,8 @@ public class GameObjView : MonoBehaviour
                 MainGameView.m_this.m_skinBtn.gameObject.SetActive(true);
             }
 
-            int vue = Random.Range(0, RoleView.MUSIC_WIN.Length);
-            AudioManager.PlayEffectAudio(RoleView.MUSIC_WIN[vue], false, false);
+            int winmusic = Random.Range(0, RoleView.MUSIC_WIN.Length);
+            AudioManager.PlayEffectAudio(RoleView.MUSIC_WIN[winmusic], false, false);
             // MissData is indexed by mission number. It unlocks MissonInd+1 only when that index
             // is strictly below Length-1, so the final slot of MissData is never set by a win.
             if (Util.Singleton<GameManager>.Instance.m_UserInfo.MissonInd + 1 < Util.Singleton<GameManager>.Instance.m_UserInfo.MissData.Length)

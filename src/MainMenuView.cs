@@ -123,9 +123,9 @@ public class MainMenuView : MonoBehaviour {
         for (int i = 0; i < slots.Length; i++)
         {
             string slotName = "matchman_" + specino + slots[i];         // 获取插槽名
-            Spine.Slot currenSlot = m_roleAni.skeleton.FindSlot(slotName);      // 通过插槽名获取插槽
-            Texture2D tup = Resources.Load<Sprite>("Texture/Matchman_Skin/matchman_" + skinString + "/matchman_" + skinString + slots[i]).texture;
-            SkeletonAnimationDressup.CreateRegionAttachmentByTexture(currenSlot, tup);      //用现有皮肤替换currentSlot插槽默认皮肤
+            Spine.Slot currentSlot = m_roleAni.skeleton.FindSlot(slotName);      // 通过插槽名获取插槽
+            Texture2D texture = Resources.Load<Sprite>("Texture/Matchman_Skin/matchman_" + skinString + "/matchman_" + skinString + slots[i]).texture;
+            SkeletonAnimationDressup.CreateRegionAttachmentByTexture(currentSlot, texture);      //用现有皮肤替换currentSlot插槽默认皮肤
         }
 
         // Recorded only after every slot is replaced, so a failed load leaves the old index and a
@@ -194,10 +194,10 @@ public class MainMenuView : MonoBehaviour {
     {
         if(m_roleAni.AnimationName == RoleView.AniName_Jump[0])
         {
-            int toInd = -200;
+            int groundY = -200;
             // Fall time scales with height above the ground: at y = -100 it is (100/200)*0.7 =
             // 0.35 s, at the -200 ground it is 0.
-            float jG = (((200 + m_role.transform.localPosition.y) / (200)) * 0.7f);
+            float fallTime = (((200 + m_role.transform.localPosition.y) / (200)) * 0.7f);
             // The running jump sequence is killed before being replaced so its landing callback
             // cannot fire as well.
             m_aniSequence.Kill();
@@ -208,7 +208,7 @@ public class MainMenuView : MonoBehaviour {
                 m_roleAni.loop = false;
                 m_roleAni.AnimationName = RoleView.AniName_Jump[2];
             });
-            m_aniSequence.Append(m_role.DOLocalMoveY(toInd, jG).SetEase(Ease.InQuad));
+            m_aniSequence.Append(m_role.DOLocalMoveY(groundY, fallTime).SetEase(Ease.InQuad));
             m_aniSequence.AppendCallback(delegate ()
             {
                 doRun();
@@ -242,20 +242,20 @@ public class MainMenuView : MonoBehaviour {
                 AudioManager.PlayEffectAudio(RoleView.MUSIC_JUMP[jumpmusic], false, false);
             }
 
-            int toInd = -200;
+            int groundY = -200;
             m_aniSequence = DOTween.Sequence();
             m_aniSequence.AppendCallback(delegate ()
             {
                 m_roleAni.loop = false;
                 m_roleAni.AnimationName = RoleView.AniName_Jump[0];
             });
-            m_aniSequence.Append(m_role.DOLocalMoveY(toInd + 100, 0.3f).SetEase(Ease.OutCubic));
+            m_aniSequence.Append(m_role.DOLocalMoveY(groundY + 100, 0.3f).SetEase(Ease.OutCubic));
             m_aniSequence.AppendCallback(delegate ()
             {
                 m_roleAni.loop = false;
                 m_roleAni.AnimationName = RoleView.AniName_Jump[2];
             });
-            m_aniSequence.Append(m_role.DOLocalMoveY(toInd, 0.5f).SetEase(Ease.InSine));
+            m_aniSequence.Append(m_role.DOLocalMoveY(groundY, 0.5f).SetEase(Ease.InSine));
             m_aniSequence.AppendCallback(delegate ()
             {
                 doRun();

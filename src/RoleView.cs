@@ -73,9 +73,9 @@ public class RoleView : MonoBehaviour {
         for (int i = 0; i < slots.Length; i++)
         {
             string slotName = "matchman_" + specino + slots[i];         // 获取插槽名
-            Spine.Slot currenSlot = m_roleAni.skeleton.FindSlot(slotName);      // 通过插槽名获取插槽
-            Texture2D tup = Resources.Load<Sprite>("Texture/Matchman_Skin/matchman_" + skinString + "/matchman_" + skinString + slots[i]).texture;
-            SkeletonAnimationDressup.CreateRegionAttachmentByTexture(currenSlot, tup);      //用现有皮肤替换currentSlot插槽默认皮肤
+            Spine.Slot currentSlot = m_roleAni.skeleton.FindSlot(slotName);      // 通过插槽名获取插槽
+            Texture2D texture = Resources.Load<Sprite>("Texture/Matchman_Skin/matchman_" + skinString + "/matchman_" + skinString + slots[i]).texture;
+            SkeletonAnimationDressup.CreateRegionAttachmentByTexture(currentSlot, texture);      //用现有皮肤替换currentSlot插槽默认皮肤
         }
 
         m_roidInd = ind;
@@ -145,9 +145,9 @@ public class RoleView : MonoBehaviour {
             }
             m_aniSequence.Pause();
             m_role.DOPause();
-            int toInd = (int)(-200f * m_size);
+            int groundY = (int)(-200f * m_size);
             // Same height-scaled fall time as the menu, with ground and height scaled by m_size.
-            float jG = (((200f * m_size + m_role.transform.localPosition.y) / (200 * m_size) ) * 0.7f );
+            float fallTime = (((200f * m_size + m_role.transform.localPosition.y) / (200 * m_size) ) * 0.7f );
             m_aniSequence.Kill();
             m_roleAni.DOPause();
             m_aniSequence = DOTween.Sequence();
@@ -156,7 +156,7 @@ public class RoleView : MonoBehaviour {
                 m_roleAni.loop = false;
                 m_roleAni.AnimationName = AniName_Jump[2];
             });
-            m_aniSequence.Append(m_role.DOLocalMoveY(toInd, jG).SetEase(Ease.InQuad));
+            m_aniSequence.Append(m_role.DOLocalMoveY(groundY, fallTime).SetEase(Ease.InQuad));
             m_aniSequence.AppendCallback(delegate ()
             {
                 if (!m_isDie)
@@ -236,9 +236,9 @@ public class RoleView : MonoBehaviour {
             return;
         }
         m_isDie = true;
-        int toInd = (int)(-200f * m_size);
+        int groundY = (int)(-200f * m_size);
         // Death always plays the sixth death clip while falling to the ground line.
-        float jG = (((200f * m_size + m_role.transform.localPosition.y) / (200f * m_size) ) * 0.7f );
+        float fallTime = (((200f * m_size + m_role.transform.localPosition.y) / (200f * m_size) ) * 0.7f );
         m_aniSequence.Kill();
         m_roleAni.DOPause();
         m_aniSequence = DOTween.Sequence();
@@ -247,7 +247,7 @@ public class RoleView : MonoBehaviour {
             m_roleAni.loop = false;
             m_roleAni.AnimationName = AniName_Death[5];
         });
-        m_aniSequence.Append(m_role.DOLocalMoveY(toInd, jG).SetEase(Ease.InQuad));
+        m_aniSequence.Append(m_role.DOLocalMoveY(groundY, fallTime).SetEase(Ease.InQuad));
         m_aniSequence.SetEase(Ease.InSine);
 
         int musind = Random.Range(0, MUSIC_DIE.Length);
@@ -288,20 +288,20 @@ public class RoleView : MonoBehaviour {
             int jumpmusic = Random.Range(0, MUSIC_JUMP.Length);
             AudioManager.PlayEffectAudio(MUSIC_JUMP[jumpmusic], false, false);
 
-            int toInd = (int)(-200f * m_size);
+            int groundY = (int)(-200f * m_size);
             m_aniSequence = DOTween.Sequence();
             m_aniSequence.AppendCallback(delegate ()
             {
                 m_roleAni.loop = false;
                 m_roleAni.AnimationName = AniName_Jump[0];
             });
-            m_aniSequence.Append(m_role.DOLocalMoveY(toInd + 100, 0.3f).SetEase(Ease.OutQuint));
+            m_aniSequence.Append(m_role.DOLocalMoveY(groundY + 100, 0.3f).SetEase(Ease.OutQuint));
             m_aniSequence.AppendCallback(delegate ()
             {
                 m_roleAni.loop = false;
                 m_roleAni.AnimationName = AniName_Jump[2];
             });
-            m_aniSequence.Append(m_role.DOLocalMoveY(toInd, 0.5f).SetEase(Ease.InSine));
+            m_aniSequence.Append(m_role.DOLocalMoveY(groundY, 0.5f).SetEase(Ease.InSine));
             m_aniSequence.AppendCallback(delegate ()
             {
                 if (!m_isDie)
@@ -351,8 +351,8 @@ public class RoleView : MonoBehaviour {
             return;
         }
 
-        string tt = collider.gameObject.tag;
-        if (tt == "Trap")
+        string colliderTag = collider.gameObject.tag;
+        if (colliderTag == "Trap")
         {
             // The collider is disabled at once so further trap contacts during death do not end
             // the game again.
@@ -364,10 +364,10 @@ public class RoleView : MonoBehaviour {
                 Handheld.Vibrate();
             }
         }
-        else if (tt == "Guid")
+        else if (colliderTag == "Guid")
         {
-            GuidView guitStepView = collider.GetComponent<GuidView>();
-            GameObjView.m_this.showGuidStep(guitStepView.m_guitStep);
+            GuidView guidView = collider.GetComponent<GuidView>();
+            GameObjView.m_this.showGuidStep(guidView.m_guitStep);
         }
     }
 }

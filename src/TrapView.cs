@@ -25,9 +25,9 @@ public class TrapView:MonoBehaviour
     Sequence m_bounce;
     void Start()
     {
-        int misionInd =  GameManager.Instance.m_UserInfo.MissonInd;
+        int missionInd =  GameManager.Instance.m_UserInfo.MissonInd;
         // m_size scales the vertical travel of kinds 4, 11 and 12.
-        m_size = AppConst.m_missionStrData[misionInd].m_size;
+        m_size = AppConst.m_missionStrData[missionInd].m_size;
         if(m_trapInd == 4)
         {
 
