@@ -65,7 +65,7 @@ public class GameObjView : MonoBehaviour
             // kinds are skipped.
             if (trapList[i].ind == 1)
             {
-                GameObject prefab = (GameObject)GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/MainGame/Trap1"));
+                GameObject prefab = GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/MainGame/Trap1"));
                 prefab.transform.SetParent(m_trapBg.transform);
                 prefab.SetActive(true);
                 prefab.transform.localPosition = new Vector3(0, 0, 0);
@@ -76,7 +76,7 @@ public class GameObjView : MonoBehaviour
             }
             else if (trapList[i].ind == 2)
             {
-                GameObject prefab = (GameObject)GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/MainGame/Trap2"));
+                GameObject prefab = GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/MainGame/Trap2"));
                 prefab.transform.SetParent(m_trapBg.transform);
                 prefab.SetActive(true);
                 prefab.transform.localPosition = new Vector3(0, 0, 0);
@@ -87,7 +87,7 @@ public class GameObjView : MonoBehaviour
             }
             else if (trapList[i].ind == 3)
             {
-                GameObject prefab = (GameObject)GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/MainGame/Trap3"));
+                GameObject prefab = GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/MainGame/Trap3"));
                 prefab.transform.SetParent(m_trapBg.transform);
                 prefab.SetActive(true);
                 prefab.transform.localPosition = new Vector3(0, 0, 0);
@@ -97,7 +97,7 @@ public class GameObjView : MonoBehaviour
             }
             else if (trapList[i].ind == 4)
             {
-                GameObject prefab = (GameObject)GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/MainGame/Trap4"));
+                GameObject prefab = GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/MainGame/Trap4"));
                 prefab.transform.SetParent(m_trapBg.transform);
                 prefab.SetActive(true);
                 prefab.transform.localPosition = new Vector3(0, 0, 0);
@@ -108,7 +108,7 @@ public class GameObjView : MonoBehaviour
             }
             else if (trapList[i].ind == 5)
             {
-                GameObject prefab = (GameObject)GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/MainGame/Trap5"));
+                GameObject prefab = GameObject.Instantiate(ResourcesLoad.Load<GameObject>("Prefab/MainGame/Trap5"));
                 prefab.transform.SetParent(m_trapBg.transform);
                 prefab.SetActive(true);
                 prefab.transform.localPosition = new Vector3(0, 0, 0);
@@ -127,8 +127,6 @@ public class GameObjView : MonoBehaviour
     /// </summary>
     public float addJindu(float pos)
     {
-        float len = 0;
-
         if (m_jinduList.Count == 0)
         {
 
@@ -143,16 +141,14 @@ public class GameObjView : MonoBehaviour
             {
                 if (pos <= val + curLen)
                 {
-                    len = pos - val;
-                    return len;
+                    return pos - val;
                 }
             }
             else
             {
                 if (pos + 360 >= val && pos + 360 <= val + curLen)
                 {
-                    len = pos + 360 - val;
-                    return len;
+                    return pos + 360 - val;
                 }
             }
         }
@@ -170,8 +166,7 @@ public class GameObjView : MonoBehaviour
                         GameObject last = m_jinduList[m_jinduList.Count - 1];
                         m_jinduList[m_jinduList.Count - 1] = m_jinduList[i];
                         m_jinduList[i] = last;
-                        len = pos - val;
-                        return len;
+                        return pos - val;
                     }
                 }
                 else
@@ -181,8 +176,7 @@ public class GameObjView : MonoBehaviour
                         GameObject last = m_jinduList[m_jinduList.Count - 1];
                         m_jinduList[m_jinduList.Count - 1] = m_jinduList[i];
                         m_jinduList[i] = last;
-                        len = pos + 360 - val;
-                        return len;
+                        return pos + 360 - val;
                     }
                 }
             }
@@ -190,8 +184,7 @@ public class GameObjView : MonoBehaviour
 
         // No arc contained pos, so a new zero-length arc begins here. The negative X scale mirrors
         // the radial fill so it grows in the same direction as the rotation angle.
-        GameObject arc = null;
-        arc = new GameObject();
+        GameObject arc = new GameObject();
         arc.AddComponent<Image>();
         arc.GetComponent<Image>().sprite = ResourcesLoad.Load<Sprite>("Texture/Ui/public/0");
         arc.GetComponent<RectTransform>().sizeDelta = new Vector2(415, 415);
@@ -204,7 +197,7 @@ public class GameObjView : MonoBehaviour
         arc.GetComponent<Image>().fillMethod = Image.FillMethod.Radial360;
         arc.GetComponent<Image>().fillOrigin = (int)Image.Origin360.Bottom;
         arc.GetComponent<Image>().fillAmount = 0;
-        return len;
+        return 0;
     }
     /// <summary>
     /// Extends the current (last) arc to val degrees; it only ever grows. If its end then lands
@@ -213,11 +206,9 @@ public class GameObjView : MonoBehaviour
     /// </summary>
     public float flushJindu(float val)
     {
-        float nval = val;
-        GameObject lastObj = null;
         if (m_jinduList.Count > 0)
         {
-            lastObj = m_jinduList[m_jinduList.Count - 1];
+            GameObject lastObj = m_jinduList[m_jinduList.Count - 1];
             float fill = val / 360;
             if (lastObj.GetComponent<Image>().fillAmount <= fill)
             {
@@ -272,7 +263,7 @@ public class GameObjView : MonoBehaviour
         {
             endGame(true);
         }
-        return nval;
+        return val;
     }
     /// <summary>
     /// Progress is the sum of all arc fills. Arcs are merged as they meet, so a total of 1 means

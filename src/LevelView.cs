@@ -14,7 +14,7 @@ public class LevelView : MonoBehaviour {
         m_this = this;
         m_itemList = new List<LevelItemView>();
         for (int i = 0; i < AppConst.m_missionsMax; i++) {
-            GameObject prefab = (GameObject)GameObject.Instantiate( ResourcesLoad.Load< GameObject>("Prefab/Level/LevelItem"));
+            GameObject prefab = GameObject.Instantiate( ResourcesLoad.Load< GameObject>("Prefab/Level/LevelItem"));
             // Item indices are 1-based to match MissonInd and MissData.
             prefab.GetComponent<LevelItemView>().m_ind = (i + 1);
             prefab.transform.SetParent(m_Group);

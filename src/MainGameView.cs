@@ -39,11 +39,10 @@ public class MainGameView : MonoBehaviour {
         }
         m_jinduVal = 0;
         m_jinduTxt.text = m_jinduVal + "%";
-        GameObject assss = (GameObject)GameObject.Instantiate(ResourcesLoad.Load< GameObject>("Prefab/MainGame/GameLevelView1"));
-        assss.transform.SetParent(m_gameObjViewBg);
-        assss.transform.localPosition = new Vector3(0, 0, 0);
-        assss.transform.localScale = Vector3.one;
-        m_gameObj = assss;
+        m_gameObj = GameObject.Instantiate(ResourcesLoad.Load< GameObject>("Prefab/MainGame/GameLevelView1"));
+        m_gameObj.transform.SetParent(m_gameObjViewBg);
+        m_gameObj.transform.localPosition = new Vector3(0, 0, 0);
+        m_gameObj.transform.localScale = Vector3.one;
 
         Util.Singleton<GameManager>.Instance.OnPause();
     }
@@ -74,8 +73,7 @@ public class MainGameView : MonoBehaviour {
             m_restartBtn.gameObject.SetActive(false);
             m_nextBtn.gameObject.SetActive(false);
             addGameObj(1);
-            int ind = Util.Singleton<GameManager>.Instance.m_UserInfo.MissonInd;
-            ind=ind + 1;
+            int ind = Util.Singleton<GameManager>.Instance.m_UserInfo.MissonInd + 1;
             // The next mission index is capped at m_missionsMax, the highest mission number.
             if (ind >= AppConst.m_missionsMax)
             {

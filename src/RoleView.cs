@@ -366,8 +366,7 @@ public class RoleView : MonoBehaviour {
         }
         else if (colliderTag == "Guid")
         {
-            GuidView guidView = collider.GetComponent<GuidView>();
-            GameObjView.m_this.showGuidStep(guidView.m_guitStep);
+            GameObjView.m_this.showGuidStep(collider.GetComponent<GuidView>().m_guitStep);
         }
     }
 }

@@ -25,9 +25,8 @@ public class TrapView:MonoBehaviour
     Sequence m_bounce;
     void Start()
     {
-        int missionInd =  GameManager.Instance.m_UserInfo.MissonInd;
         // m_size scales the vertical travel of kinds 4, 11 and 12.
-        m_size = AppConst.m_missionStrData[missionInd].m_size;
+        m_size = AppConst.m_missionStrData[GameManager.Instance.m_UserInfo.MissonInd].m_size;
         if(m_trapInd == 4)
         {
 
@@ -35,8 +34,7 @@ public class TrapView:MonoBehaviour
         else if (m_trapInd == 3)
         {
             // Kind 3 starts at -90 degrees and fires its first shot after 1 s.
-            int posInd = -90;
-            transform.localRotation = Quaternion.Euler(0, 0, posInd);
+            transform.localRotation = Quaternion.Euler(0, 0, -90);
             Invoke("ShotTrap", 1f);
         }
         else if(m_trapInd == 5)
@@ -110,8 +108,7 @@ public class TrapView:MonoBehaviour
                 else
                 {
                     // Kind 3 ignores the given angle and always uses 180 - 30 = 150.
-                    int posInd = 30;
-                    transform.localRotation = Quaternion.Euler(0, 0, 180 - posInd);
+                    transform.localRotation = Quaternion.Euler(0, 0, 180 - 30);
 
                 }
             }

@@ -25,8 +25,7 @@ public class ViewBase<T> : MonoBehaviour where T : ViewBase<T>
         // reactivated.
         if (Instance == null)
         {
-            UnityEngine.Object prefab = ResourcesLoad.Load(path);
-            prefGo = Instantiate(prefab as GameObject);
+            prefGo = Instantiate(ResourcesLoad.Load<GameObject>(path));
 
            
             //执行添加脚本
