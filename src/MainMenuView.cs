@@ -178,10 +178,10 @@ public class MainMenuView : MonoBehaviour {
     /// </summary>
     public void doReady(int sind = -1)
     {
-        int ind = Random.Range(0, 4);
+        int ind = Random.Range(0, RoleView.AniName_Victory.Length);
         if (ind == sind)
         {
-            ind = (ind + 1)%4;
+            ind = (ind + 1) % RoleView.AniName_Victory.Length;
         }
         m_roleAni.loop = false;
         m_roleAni.AnimationName = RoleView.AniName_Victory[ind];

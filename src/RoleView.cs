@@ -261,10 +261,10 @@ public class RoleView : MonoBehaviour {
         {
             return;
         }
-        int ind = Random.Range(0, 4);
+        int ind = Random.Range(0, AniName_Victory.Length);
         if (ind == sind)
         {
-            ind = (ind + 1) % 4;
+            ind = (ind + 1) % AniName_Victory.Length;
         }
         m_roleAni.loop = false;
         m_roleAni.AnimationName = AniName_Victory[ind];

@@ -30,7 +30,7 @@ public class SkinView : MonoBehaviour
     }
     void reView()
     {
-        for (int i = 0; i < 15; i++)
+        for (int i = 0; i < m_itemList.Count; i++)
         {
             m_itemList[i].reView();
 

@@ -6,7 +6,7 @@ public class UserInfo
 {
     public int MissonInd = 1;
     public int[] MissData = new int[AppConst.m_missionsMax + 1];
-    public int[] SkinData = new int[16];
+    public int[] SkinData = new int[AppConst.m_skinNames.Length];
     public int SkinInd = 1;
     public bool SoundState = true;
     public bool SoundEfState = true;
