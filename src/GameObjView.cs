@@ -286,12 +286,12 @@ public class GameObjView : MonoBehaviour
         if (val >= 1)
             isEnd = true;
 
-        int jvalIns = (int)(val * 100);
-        if (jvalIns > 100) {
-            jvalIns = 100;
+        int percent = (int)(val * 100);
+        if (percent > 100) {
+            percent = 100;
         }
-        MainGameView.m_this.m_jinduVal = jvalIns;
-        MainGameView.m_this.m_jinduTxt.text = jvalIns + "%";
+        MainGameView.m_this.m_jinduVal = percent;
+        MainGameView.m_this.m_jinduTxt.text = percent + "%";
         return isEnd;
     }
 
