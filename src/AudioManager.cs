@@ -58,7 +58,7 @@ public class AudioManager
         m_bgmSource.volume = volume;
     }
 
-    public static void SetEffectVolum(float volume)
+    public static void SetEffectVolume(float volume)
     {
         init();
         m_effectSource.volume = volume;

@@ -75,14 +75,14 @@ public class SysView:MonoBehaviour
             GameManager.Instance.m_UserInfo.SoundEfState = false;
             GameManager.Instance.OnPause();
             m_soundEfSp.sprite = ResourcesLoad.Load<Sprite>("Texture/Ui/public/music_close");
-            AudioManager.SetEffectVolum(0);
+            AudioManager.SetEffectVolume(0);
         }
         else
         {
             GameManager.Instance.m_UserInfo.SoundEfState = true;
             GameManager.Instance.OnPause();
             m_soundEfSp.sprite = ResourcesLoad.Load<Sprite>("Texture/Ui/public/music_open");
-            AudioManager.SetEffectVolum(1);
+            AudioManager.SetEffectVolume(1);
         }
         // The click plays after the effect volume is set, so switching effects off is silent and
         // switching them on is heard.
